@@ -1,0 +1,121 @@
+using UnityEngine;
+using System.Collections;
+
+public class MyFacebookManager : MonoBehaviour
+{
+    public UILabel TopBarCoinLabel;
+    public UIButton FacebookAppShareButton;
+    
+    public void FacebookAppShareForCoins ()  
+    {
+        Debug.Log("Facebook. FacebookAppShareForCoins");
+        if (! FB.IsInitialized)
+        {
+            Debug.Log("Facebook. if (!FB.IsInitialized)");
+            FacebookInitialize ();
+        }
+        else if (! FB.IsLoggedIn)
+        {
+            Debug.Log("Facebook. if (!FB.IsLoggedIn)");
+            FacebookLogin();
+        }
+        else
+        {
+            Debug.Log("Facebook. if (is Initialized and Logged)");
+            FacebookFeed ();
+        }
+    }
+    
+    public void FacebookAppShareScreenshot ()  
+    {
+        Debug.Log("Facebook. FacebookAppShareForCoins");
+        if (! FB.IsInitialized)
+        {
+            Debug.Log("Facebook. if (!FB.IsInitialized)");
+            FacebookInitialize ();
+        }
+        else if (! FB.IsLoggedIn)
+        {
+            Debug.Log("Facebook. if (!FB.IsLoggedIn)");
+            FacebookLogin();
+        }
+        else
+        {
+            Debug.Log("Facebook. if (is Initialized and Logged)");
+            StartCoroutine(TakeScreenshot());
+        }
+    }
+    
+    private void FacebookInitialize ()
+    {
+        Debug.Log("Facebook. FacebookInitialize()");
+        FB.Init (FacebookLogin, OnHideUnity);
+    }
+
+    private void FacebookLogin()
+    {
+        Debug.Log("Facebook. FacebookLogin()");
+        FB.Login ("email", FacebookFeed);
+    }
+
+    private void FacebookFeed ()
+    {
+        Debug.Log("Facebook. FacebookFeed()");
+        FB.Feed (
+            link: "http://play.google.com/store/apps/details?id=com.dratavan.twopicsquiz_es",
+            linkName: Localization.Get("AppName"),
+            linkCaption: "www.dratavan.example",
+            linkDescription: "Combina 2 fotos y adivina la palabra. Intenta este juego de desarrollo mental.",
+            callback: GiveCoinsForFacebookAppShare
+            );
+        int sourceCoinAmount = MyPlayerPrefsManager.loadCoin ();
+        MyPlayerPrefsManager.saveCoin (sourceCoinAmount + MyGameConstants.COIN_FACEBOOK_APP_SHARE);
+        if (TopBarCoinLabel != null && TopBarCoinLabel.enabled){
+            TopBarCoinLabel.text = (sourceCoinAmount + MyGameConstants.COIN_FACEBOOK_APP_SHARE).ToString();
+        }
+        MyPlayerPrefsManager.saveIfSharedAppUsingFacebook (1);
+        FacebookAppShareButton.isEnabled = false;
+    }
+    
+    private void FacebookFeed (FBResult result)
+    {
+        FacebookFeed ();
+    }
+
+    private void GiveCoinsForFacebookAppShare (FBResult response)
+    {
+    }
+    
+    private void OnHideUnity (bool isGameShown)
+    {
+        Debug.Log("Facebook. OnHideUnity(bool isGameShown) isGameShown="+isGameShown);
+    }
+    
+    public void FacebookTakeScreenshot ()
+    {
+        StartCoroutine(TakeScreenshot());
+    }
+    
+    IEnumerator TakeScreenshot()
+    {
+        yield return new WaitForEndOfFrame();
+        
+        var width = Screen.width;
+        var height = Screen.height;
+        
+        var tex = new Texture2D(width,height,TextureFormat.RGB24,false);
+        tex.ReadPixels(new Rect(0,0,width,height),0,0);
+        tex.Apply();
+        
+        var screenshot = tex.EncodeToPNG();
+        
+        var wwwForm = new WWWForm();
+        wwwForm.AddBinaryData("image", screenshot, "InteractiveConsole.png");
+        wwwForm.AddField("message", "herp derp.  I did a thing!  Did I do this right?");
+        FB.API("me/photos", Facebook.HttpMethod.POST, TakeScreenshotCallback, wwwForm);
+    }
+    
+    private void TakeScreenshotCallback (FBResult result)
+    { 
+    }
+}
