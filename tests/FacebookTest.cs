@@ -1,0 +1,34 @@
+using UnityEngine;
+using Xunit;
+
+public class FacebookTest
+{
+    [Fact]
+    public void SharingTheAppGrantsCoinsEachShareAndDisablesTheButton ()
+    {
+        Game.Start ();
+        GameObject facebookManager = GameObject.Find ("FacebookManager");
+        string log = Game.Log (() => facebookManager.SendMessage ("FacebookAppShareForCoins"));
+        int coins = MyGameConstants.COIN_FIRST_TIME + MyGameConstants.COIN_FACEBOOK_APP_SHARE;
+        Assert.Contains ("FB.Feed link=" + MyGameConstants.APP_WEB_URL + " name=2 Fotos 1 Palabra ", log);
+        Assert.Equal (coins, MyPlayerPrefsManager.loadCoin ());
+        Assert.Equal (coins.ToString (), GameObject.Find ("CoinLabel").GetComponent<UILabel> ().text);
+        Assert.Equal (1, PlayerPrefs.GetInt ("IfSharedAppUsingFacebook"));
+        Assert.False (GameObject.Find ("FacebookShareButton").GetComponent<UIButton> ().isEnabled);
+
+        facebookManager.SendMessage ("FacebookAppShareForCoins");
+        Assert.Equal (coins + MyGameConstants.COIN_FACEBOOK_APP_SHARE, MyPlayerPrefsManager.loadCoin ());
+    }
+
+    [Fact]
+    public void SharingAScreenshotWhenLoggedInPostsAPngOfTheScreen ()
+    {
+        Game.Start ();
+        FB.Init (() => { });
+        FB.Login ("email");
+        string log = Game.Log (() => GameObject.Find ("FacebookManager").SendMessage ("FacebookAppShareScreenshot"));
+        int pngBytes = new Texture2D (Screen.width, Screen.height, TextureFormat.RGB24, false).EncodeToPNG ().Length;
+        Assert.Contains ("FB.API POST me/photos image=InteractiveConsole.png (" + pngBytes + " bytes) message=", log);
+        Assert.DoesNotContain ("FB.Feed", log);
+    }
+}
