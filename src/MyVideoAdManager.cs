@@ -10,7 +10,8 @@ public class MyVideoAdManager : MonoBehaviour
 
     public void giveCoinsForPlayingVideo ()
     {
-        MyPlayerPrefsManager.saveCoin (MyPlayerPrefsManager.loadCoin () + MyGameConstants.COIN_WATCH_VIDEO);
-        Debug.Log ("MyVideoAdManager. giveCoinsForPlayingVideo. Coins:" + MyPlayerPrefsManager.loadCoin ());
+        int coinAmount = MyPlayerPrefsManager.loadCoin () + MyGameConstants.COIN_WATCH_VIDEO;
+        MyPlayerPrefsManager.saveCoin (coinAmount);
+        Debug.Log ("MyVideoAdManager. giveCoinsForPlayingVideo. Coins:" + coinAmount);
     }
 }
