@@ -296,8 +296,9 @@ public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, 
 
 public static class Application
 {
-    public static string dataPath = AppContext.BaseDirectory.TrimEnd ('/');
-    public static string persistentDataPath = "save";
+    // Set by the host (the example), as Unity's player sets them.
+    public static string dataPath;
+    public static string persistentDataPath;
     public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
     public static string streamingAssetsPath { get { return "file://" + dataPath + "/StreamingAssets"; } }
