@@ -12,12 +12,12 @@ public class MyFacebookManager : MonoBehaviour
         if (! FB.IsInitialized)
         {
             Debug.Log("Facebook. if (!FB.IsInitialized)");
-            FacebookInitialize ();
+            FacebookInitialize (FacebookFeed);
         }
         else if (! FB.IsLoggedIn)
         {
             Debug.Log("Facebook. if (!FB.IsLoggedIn)");
-            FacebookLogin();
+            FacebookLogin(FacebookFeed);
         }
         else
         {
@@ -28,16 +28,16 @@ public class MyFacebookManager : MonoBehaviour
     
     public void FacebookAppShareScreenshot ()  
     {
-        Debug.Log("Facebook. FacebookAppShareForCoins");
+        Debug.Log("Facebook. FacebookAppShareScreenshot");
         if (! FB.IsInitialized)
         {
             Debug.Log("Facebook. if (!FB.IsInitialized)");
-            FacebookInitialize ();
+            FacebookInitialize (TakeScreenshot);
         }
         else if (! FB.IsLoggedIn)
         {
             Debug.Log("Facebook. if (!FB.IsLoggedIn)");
-            FacebookLogin();
+            FacebookLogin(TakeScreenshot);
         }
         else
         {
@@ -46,16 +46,16 @@ public class MyFacebookManager : MonoBehaviour
         }
     }
     
-    private void FacebookInitialize ()
+    private void FacebookInitialize (FacebookDelegate onLoggedIn)
     {
         Debug.Log("Facebook. FacebookInitialize()");
-        FB.Init (FacebookLogin, OnHideUnity);
+        FB.Init (() => FacebookLogin (onLoggedIn), OnHideUnity);
     }
 
-    private void FacebookLogin()
+    private void FacebookLogin(FacebookDelegate onLoggedIn)
     {
         Debug.Log("Facebook. FacebookLogin()");
-        FB.Login ("email", FacebookFeed);
+        FB.Login ("email", onLoggedIn);
     }
 
     private void FacebookFeed ()
@@ -96,6 +96,11 @@ public class MyFacebookManager : MonoBehaviour
         StartCoroutine(TakeScreenshot());
     }
     
+    private void TakeScreenshot (FBResult result)
+    {
+        StartCoroutine(TakeScreenshot());
+    }
+    
     IEnumerator TakeScreenshot()
     {
         yield return new WaitForEndOfFrame();
@@ -108,10 +113,11 @@ public class MyFacebookManager : MonoBehaviour
         tex.Apply();
         
         var screenshot = tex.EncodeToPNG();
+        Destroy(tex);
         
         var wwwForm = new WWWForm();
         wwwForm.AddBinaryData("image", screenshot, "InteractiveConsole.png");
-        wwwForm.AddField("message", "herp derp.  I did a thing!  Did I do this right?");
+        wwwForm.AddField("message", Localization.Get("AppName") + " " + MyGameConstants.APP_WEB_URL);
         FB.API("me/photos", Facebook.HttpMethod.POST, TakeScreenshotCallback, wwwForm);
     }
     

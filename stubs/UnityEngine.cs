@@ -265,6 +265,12 @@ public class MonoBehaviour : Component
     {
         Engine.StartCoroutine (this, routine);
     }
+
+    // Frees the texture's pixels, as Unity frees its native memory.
+    public static void Destroy (Texture2D texture)
+    {
+        texture.pixels = null;
+    }
 }
 
 [AttributeUsage (AttributeTargets.Class, AllowMultiple = true)]

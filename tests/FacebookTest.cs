@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -21,14 +22,20 @@ public class FacebookTest
     }
 
     [Fact]
-    public void SharingAScreenshotWhenLoggedInPostsAPngOfTheScreen ()
+    public void SharingAScreenshotPostsAPngOfTheScreenOnceLoggedInAndGivesNoCoins ()
     {
         Game.Start ();
-        FB.Init (() => { });
-        FB.Login ("email");
-        string log = Game.Log (() => GameObject.Find ("FacebookManager").SendMessage ("FacebookAppShareScreenshot"));
+        FB.IsInitialized = FB.IsLoggedIn = false;
+        GameObject facebookManager = GameObject.Find ("FacebookManager");
         int pngBytes = new Texture2D (Screen.width, Screen.height, TextureFormat.RGB24, false).EncodeToPNG ().Length;
-        Assert.Contains ("FB.API POST me/photos image=InteractiveConsole.png (" + pngBytes + " bytes) message=", log);
+        string post = "FB.API POST me/photos image=InteractiveConsole.png (" + pngBytes + " bytes) message=2 Fotos 1 Palabra " + MyGameConstants.APP_WEB_URL;
+        // From a fresh start (init and login), then logged out (login), then logged in.
+        string log = Game.Log (() => facebookManager.SendMessage ("FacebookAppShareScreenshot"));
+        FB.IsLoggedIn = false;
+        log += Game.Log (() => facebookManager.SendMessage ("FacebookAppShareScreenshot"));
+        log += Game.Log (() => facebookManager.SendMessage ("FacebookAppShareScreenshot"));
+        Assert.Equal (3, Regex.Matches (log, Regex.Escape (post)).Count);
         Assert.DoesNotContain ("FB.Feed", log);
+        Assert.Equal (MyGameConstants.COIN_FIRST_TIME, MyPlayerPrefsManager.loadCoin ());
     }
 }
