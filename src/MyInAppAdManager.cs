@@ -33,6 +33,7 @@ public class MyInAppAdManager : MonoBehaviour
     void OnApplicationPause (bool pause)
     {
         if (! pause) {
+                StopAllCoroutines ();
                 OnEnable ();
         }
     }

@@ -39,6 +39,11 @@ public static class Engine
         }
     }
 
+    internal static void StopCoroutines (MonoBehaviour owner)
+    {
+        routines.RemoveAll (routine => routine.Key == owner);
+    }
+
     // One frame: Start of the newly enabled behaviours, then each coroutine goes on unless it waits for a WWW.
     public static void Frame ()
     {
@@ -264,6 +269,11 @@ public class MonoBehaviour : Component
     public void StartCoroutine (IEnumerator routine)
     {
         Engine.StartCoroutine (this, routine);
+    }
+
+    public void StopAllCoroutines ()
+    {
+        Engine.StopCoroutines (this);
     }
 
     // Frees the texture's pixels, as Unity frees its native memory.
