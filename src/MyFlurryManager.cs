@@ -130,7 +130,6 @@ public class MyFlurryManager : MonoBehaviour
         }
         else if (adSpace.Equals(MyGameConstants.FLURRY_ID_VIDEO)){
             FlurryAndroid.displayAd(MyGameConstants.FLURRY_ID_VIDEO, FlurryAdPlacement.INTERSTITIAL_FULLSCREEN, 1000); 
-            VideoAdManager.giveCoinsForPlayingVideo ();
         }
     }
     
@@ -139,6 +138,9 @@ public class MyFlurryManager : MonoBehaviour
     {
         FlurryAndroid.removeAd (adSpace);
         Debug.Log("My Flurry onVideoCompletedEvent: "+adSpace);
+        if (adSpace.Equals(MyGameConstants.FLURRY_ID_VIDEO)){
+            VideoAdManager.giveCoinsForPlayingVideo ();
+        }
     }
     
     void onAdClosedEvent( string adSpace )

@@ -1,5 +1,6 @@
 // Stand-in for the Flurry Android ads plug-in (an ad service, not rebuilt): a fetch answers at once through
-// FlurryAndroidManager's events, with an ad for any space, or with none when the variable FLURRY_NO_FILL is set.
+// FlurryAndroidManager's events, with an ad for any space, or with none when the variable FLURRY_NO_FILL is set;
+// a full-screen ad that is displayed is watched to its end.
 using System;
 using UnityEngine;
 
@@ -25,6 +26,9 @@ public static class FlurryAndroid
     public static void displayAd (string adSpace, FlurryAdPlacement adPlacement, long timeout)
     {
         Debug.Log ("FlurryAndroid. displayAd: " + adSpace + " at " + adPlacement);
+        if (adPlacement == FlurryAdPlacement.INTERSTITIAL_FULLSCREEN) {
+            FlurryAndroidManager.onVideoCompleted (adSpace);
+        }
     }
 
     public static void removeAd (string adSpace)
@@ -47,5 +51,10 @@ public static class FlurryAndroidManager
     public static void spaceDidFailToReceiveAd (string adSpace)
     {
         spaceDidFailToReceiveAdEvent?.Invoke (adSpace);
+    }
+
+    public static void onVideoCompleted (string adSpace)
+    {
+        onVideoCompletedEvent?.Invoke (adSpace);
     }
 }
