@@ -98,7 +98,7 @@ public class MyFacebookManager : MonoBehaviour
     
     private void TakeScreenshot (FBResult result)
     {
-        StartCoroutine(TakeScreenshot());
+        FacebookTakeScreenshot ();
     }
     
     IEnumerator TakeScreenshot()
