@@ -62,10 +62,10 @@ public class MyFacebookManager : MonoBehaviour
     {
         Debug.Log("Facebook. FacebookFeed()");
         FB.Feed (
-            link: "http://play.google.com/store/apps/details?id=com.dratavan.twopicsquiz_es",
+            link: MyGameConstants.APP_WEB_URL,
             linkName: Localization.Get("AppName"),
-            linkCaption: "www.dratavan.example",
-            linkDescription: "Combina 2 fotos y adivina la palabra. Intenta este juego de desarrollo mental.",
+            linkCaption: MyGameConstants.COMPANY_URL,
+            linkDescription: MyGameConstants.APP_DESCRIPTION,
             callback: GiveCoinsForFacebookAppShare
             );
         int sourceCoinAmount = MyPlayerPrefsManager.loadCoin ();
