@@ -75,18 +75,18 @@ public class MyInAppAdManager : MonoBehaviour
         private void showAd(string adString)
     {
         GameObject grid = GameObject.Find("/UI Root/Camera/InAppAdScreen/Scrollview/Grid");
-        string[] tempCatString = adString.Split('|');
-        int count = tempCatString.Length/4;
+        string[] adFields = adString.Split('|');
+        int count = adFields.Length/4;
         for(int a=0;a<count;a++)
         {
             GameObject go = NGUITools.AddChild(grid, LblAdOrder_Prefab);
             go.name = (MyGameConstants.PREFIX_IP_APP_AD_ID+a).ToString();
-            MyInAppAdButtonManager temp = go.GetComponent<MyInAppAdButtonManager>();
-            temp.appOrder = (a+1).ToString();
-            temp.appName = tempCatString[4*a+0];
-            temp.appDescription = tempCatString[4*a+1].Replace("<br>", "\n");
-            temp.appIcon = tempCatString[4*a+2];
-            temp.appURL = tempCatString[4*a+3];
+            MyInAppAdButtonManager adButton = go.GetComponent<MyInAppAdButtonManager>();
+            adButton.appOrder = (a+1).ToString();
+            adButton.appName = adFields[4*a+0];
+            adButton.appDescription = adFields[4*a+1].Replace("<br>", "\n");
+            adButton.appIcon = adFields[4*a+2];
+            adButton.appURL = adFields[4*a+3];
             
             UIEventListener.Get (go).onClick = AdButtonOnClick;
         }
