@@ -80,7 +80,7 @@ public class MyInAppAdManager : MonoBehaviour
         for(int a=0;a<count;a++)
         {
             GameObject go = NGUITools.AddChild(grid, LblAdOrder_Prefab);
-            go.name = (MyGameConstants.PREFIX_IP_APP_AD_ID+a).ToString();
+            go.name = (MyGameConstants.PREFIX_IN_APP_AD_ID+a).ToString();
             MyInAppAdButtonManager adButton = go.GetComponent<MyInAppAdButtonManager>();
             adButton.appOrder = (a+1).ToString();
             adButton.appName = adFields[4*a+0];
